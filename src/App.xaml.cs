@@ -6,6 +6,7 @@ using Prism.Unity;
 using IDEA.Hardware.Services;
 using IDEA.Settings;
 using IDEA.UI.Docking;
+using IDEA.UI.Wpf.Services;
 using IDEA.UI.PrismTestApp.Views;
 using IDEA.UI.Wpf.AppStartup;
 using Unity;
@@ -31,6 +32,15 @@ namespace IDEA.UI.PrismTestApp
             // The flush runs after the base exit, so log entries written during shutdown still
             // reach the sinks.
             Serilog.Log.CloseAndFlush();
+        }
+
+        protected override void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            // One instance each, so MainWindow and the view models share the same services.
+            containerRegistry.RegisterSingleton<LayoutService>();
+            containerRegistry.RegisterSingleton<ThemeService>();
+            containerRegistry.RegisterSingleton<StatusService>();
+            containerRegistry.RegisterSingleton<DialogServiceWrapper>();
         }
 
         protected override Window CreateShell()

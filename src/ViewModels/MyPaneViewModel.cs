@@ -1,5 +1,4 @@
 using AvalonDock;
-using AvalonDock.Controls;
 using AvalonDock.Layout;
 using AvalonDock.Layout.Serialization;
 using IDEA.CommonModels.Editor;

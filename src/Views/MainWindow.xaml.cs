@@ -5,8 +5,6 @@ using Prism.Regions;
 using IDEA.Hardware.UI.Extensions;
 using IDEA.Hardware.UI.Views;
 using IDEA.UI.Events;
-using IDEA.UI.MWindowLib.Events;
-using IDEA.UI.Wpf;
 using IDEA.UI.Wpf.Behaviors;
 using IDEA.UI.Wpf.Services;
 using IDEA.UI.Wpf.Views;

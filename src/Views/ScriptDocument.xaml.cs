@@ -1,11 +1,8 @@
-using IDEA.CommonModels.MS2;
 using IDEA.UI.PrismTestApp.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
-using IDEA.UI.Controls.MethodBuilder;
 using IDEA.UI.Controls.Zoombox;
 using IDEA.UI.Docking.Model;
-using IDEA.UI.Wpf.Properties;
 using IDEA.UI.Wpf.ViewModels.Base;
 
 namespace IDEA.UI.PrismTestApp.Views
