@@ -82,7 +82,7 @@ namespace IDEA.UI.Wpf.Services
         public void CloseAllDocuments(string regionName)
         {
             var region = _regionManager.Regions[regionName];
-            foreach (var view in region.Views.Where(v => Document(v) != null).ToList())
+            foreach (var view in DocumentViews(region))
                 if (CanClose(view)) region.Remove(view);
         }
 
@@ -99,6 +99,8 @@ namespace IDEA.UI.Wpf.Services
         }
 
         private static DocumentViewModelBase Document(object view) => (view as FrameworkElement)?.DataContext as DocumentViewModelBase;
+
+        private static List<object> DocumentViews(Region region) => region.Views.Where(v => Document(v) != null).ToList();
 
         private static bool CanClose(object view)
         {
@@ -122,7 +124,7 @@ namespace IDEA.UI.Wpf.Services
 
         private void OnAppClosing(CancelEventArgs e)
         {
-            foreach (var view in DockingRegion.Views.Where(v => Document(v) != null))
+            foreach (var view in DocumentViews(DockingRegion))
             {
                 Document(view).CloseExternal(e);
                 if (e.Cancel) return;
