@@ -36,10 +36,10 @@ public class MyPaneViewModel : PaneViewModelBase
     /// ids never repeat within a session.
     /// </summary>
     private int _counter = 1;
-    private int _testVAlue = 0;
+    private int _testValue = 0;
     private int _testValue2 = 0;
     private string _bugHex;
-    private ObservableCollection<EditorHexItem> _HexBugItems;
+    private ObservableCollection<EditorHexItem> _hexBugItems;
     #endregion
 
     #region Commands
@@ -74,8 +74,8 @@ public class MyPaneViewModel : PaneViewModelBase
     #region Bindable Properties
     public int TestValue
     {
-        get => _testVAlue;
-        set => SetProperty(ref _testVAlue, value);
+        get => _testValue;
+        set => SetProperty(ref _testValue, value);
     }
 
     public int TestValue2
@@ -90,8 +90,8 @@ public class MyPaneViewModel : PaneViewModelBase
     }
     public ObservableCollection<EditorHexItem> HexBugItems
     {
-        get => _HexBugItems;
-        set => SetProperty(ref _HexBugItems, value);
+        get => _hexBugItems;
+        set => SetProperty(ref _hexBugItems, value);
     }
 
     public int Delay { get; set; }
@@ -124,7 +124,7 @@ public class MyPaneViewModel : PaneViewModelBase
         SetLightThemeCommand = new DelegateCommand(() => themeService.SetTheme(ThemeService.LightThemeName));
         SetBlueThemeCommand = new DelegateCommand(() => themeService.SetTheme(ThemeService.BlueThemeName));
         RaiseUnsavedCommand = new DelegateCommand(RaiseUnsaved);
-        RaiseNameDialogCommand = new DelegateCommand(RaiseD1ck);
+        RaiseNameDialogCommand = new DelegateCommand(RaiseNameDialog);
         NumChangedCommand = new DelegateCommand(TestValueChanged);
         LogCommand = new DelegateCommand(LogTest);
         SaveLayoutCommand = new DelegateCommand(SaveLayout);
@@ -162,7 +162,7 @@ public class MyPaneViewModel : PaneViewModelBase
         Log.Debug(":V");
     }
 
-    private void RaiseD1ck()
+    private void RaiseNameDialog()
     {
         // Every document in "DockingRegion" is closed before the alert is shown.
         _documentLayoutService.CloseAllDocuments("DockingRegion");
@@ -215,7 +215,7 @@ public class MyPaneViewModel : PaneViewModelBase
         using CancellationTokenSource  cts = new CancellationTokenSource();
         // The token source is disposed only when this method ends, after the progress dialog's
         // task has finished.
-        await _dialogServiceWrapper.RaiseProgressAsync(new DialogRaiseParameters("PLS WAIT", ""), reporter, UpdateXOC, cts);
+        await _dialogServiceWrapper.RaiseProgressAsync(new DialogRaiseParameters("PLS WAIT", ""), reporter, RunProgressTask, cts);
     }
 
     /// <summary>
@@ -223,7 +223,7 @@ public class MyPaneViewModel : PaneViewModelBase
     /// inclusive), with an indeterminate pause between them. That is about 5 s (101 × 50 ms), then
     /// 2 s, then about 1 s (101 × 10 ms).
     /// </summary>
-    private async Task<ProgressTaskParameters> UpdateXOC(IProgressReporter reporter, ProgressTaskParameters taskParameters,
+    private async Task<ProgressTaskParameters> RunProgressTask(IProgressReporter reporter, ProgressTaskParameters taskParameters,
         CancellationToken token)
     {
         for (int i = 0; i <= 100; i++)

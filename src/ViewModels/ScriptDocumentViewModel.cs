@@ -18,7 +18,7 @@ namespace IDEA.UI.PrismTestApp.ViewModels
         private ObservableCollection<string> _options;
         private string _searchText;
         private ObservableCollection<TestItem> _testItems;
-        private TestItem _SelectedItem;
+        private TestItem _selectedItem;
         private string _nightmare;
         private ObservableCollection<Step> _selectedItems;
         #endregion
@@ -46,8 +46,8 @@ namespace IDEA.UI.PrismTestApp.ViewModels
 
         public TestItem SelectedItem
         {
-            get => _SelectedItem;
-            set => SetProperty(ref _SelectedItem, value);
+            get => _selectedItem;
+            set => SetProperty(ref _selectedItem, value);
         }
 
         public string NightmareText
