@@ -31,7 +31,7 @@ namespace IDEA.UI.PrismTestApp.ViewModels
             // Kept as a public property so bindings can reach the same layout service the base
             // class receives.
             LayoutService = layoutService;
-            _ = new List<ThemeDefinition>(themeService.Themes.GetThemeInfos().Cast<ThemeDefinition>())
+            _ = new List<ThemeDefinition>(themeService.Themes.GetThemeInfos())
                 .FirstOrDefault(x => x.ThemeName.Equals(themeService.CurrentTheme.ThemeName));
 
             this.StatusService = statusBarService;
