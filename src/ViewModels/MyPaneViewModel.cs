@@ -164,8 +164,8 @@ public class MyPaneViewModel : PaneViewModelBase
 
     private void RaiseNameDialog()
     {
-        // Every document in "DockingRegion" is closed before the alert is shown.
-        _documentLayoutService.CloseAllDocuments("DockingRegion");
+        // Every document in the docking region is closed before the alert is shown.
+        _documentLayoutService.CloseAllDocuments(LayoutService.DefaultDockingRegionName);
         _dialogServiceWrapper.AlertUser(new DialogRaiseParameters("New Script","ñaksljdhflñaksjdhf", null,true));
     }
 
